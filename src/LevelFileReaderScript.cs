@@ -43,9 +43,9 @@ public class LevelFileReaderScript : MonoBehaviour {
 
         for (int i = 0; i < charArray.Length; i++ )
         {
-            // The accepted range here starts at '0', not at '!' as in GridManagerScript, so '-'
-            // for vacant is logged as bad.
-            if ( charArray[i] >= '0' && charArray[i] <= 'Z' )
+            // The accepted range is '!' to 'Z', as in GridManagerScript, so '-' for vacant is
+            // accepted.
+            if ( charArray[i] >= '!' && charArray[i] <= 'Z' )
             {
                 count++;
 
