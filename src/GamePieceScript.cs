@@ -146,6 +146,7 @@ public class GamePieceScript : MonoBehaviour {
         gamepieceType = GridManagerScript.LVL_GAMEPIECE_TYPE_DEAD;
 
         gameObject.renderer.enabled = false;
+        gameObject.collider2D.enabled = false;
         myText.renderer.enabled = false;
     }
 }

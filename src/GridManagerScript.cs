@@ -116,8 +116,8 @@ public class GridManagerScript : MonoBehaviour {
                 {
                     if (hit.collider.gameObject.CompareTag("GamePiece"))
                     {
-                        // Dead pieces keep their colliders, so this check stops the player picking
-                        // a hidden piece.
+                        // Dead pieces have their colliders turned off; this check also stops the
+                        // player picking a hidden piece.
                         if ( hit.collider.gameObject.GetComponent<GamePieceScript>().getCurrentState() != GamePieceScript.eGamePieceState.DEAD )
                         {
                             // Selected a game piece
