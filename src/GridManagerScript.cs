@@ -433,8 +433,7 @@ public class GridManagerScript : MonoBehaviour {
         else
         {
             GUI.color = Color.yellow;
-            // currentLevel is 0-based, so the first level shows as "Level 0".
-            GUI.Label(new Rect(0, 0, Screen.width, Screen.height), ("Level " + currentLevel));
+            GUI.Label(new Rect(0, 0, Screen.width, Screen.height), ("Level " + (currentLevel + 1)));
         }
     }
 
