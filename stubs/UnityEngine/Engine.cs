@@ -10,7 +10,7 @@ namespace UnityEngine
     public static class Engine
     {
         internal static List<GameObject> scene = new List<GameObject>();
-        private static List<Object> destroyAtEnd = new List<Object>();
+        internal static List<Object> destroyAtEnd = new List<Object>();
         internal static List<string> guiOutput = new List<string>();
 
         public static bool quitting { get; internal set; }
@@ -45,11 +45,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void remove(GameObject o)
-        {
-            scene.Remove(o);
-        }
-
         internal static void awake(GameObject o)
         {
             send(o, "Awake");
@@ -57,11 +52,6 @@ namespace UnityEngine
             {
                 awake(child.gameObject);
             }
-        }
-
-        internal static void destroyAtEndOfFrame(Object o)
-        {
-            destroyAtEnd.Add(o);
         }
 
         // One frame: Start for scripts not yet started, Update, OnGUI, then what Destroy was given

@@ -49,7 +49,7 @@ namespace UnityEngine
         // The object goes at the end of the frame.
         public static void Destroy(Object obj)
         {
-            Engine.destroyAtEndOfFrame(obj);
+            Engine.destroyAtEnd.Add(obj);
         }
 
         public static void DestroyImmediate(Object obj)
@@ -57,7 +57,7 @@ namespace UnityEngine
             obj.destroyed = true;
             if (obj is GameObject gameObject)
             {
-                Engine.remove(gameObject);
+                Engine.scene.Remove(gameObject);
                 foreach (Component c in gameObject.components)
                 {
                     c.destroyed = true;
