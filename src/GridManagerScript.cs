@@ -351,7 +351,7 @@ public class GridManagerScript : MonoBehaviour {
     private void createGamePieceDestinations(Vector2 boardPosition)
     {
         // Generate destinations to the left
-        for (int i = (int)boardPosition.x - 1; i > 0; i--)
+        for (int i = (int)boardPosition.x - 1; i >= 0; i--)
         {
             if (boardSlots[i, (int)boardPosition.y] == GridManagerScript.BOARD_SLOT_VACANT)
             {

@@ -73,17 +73,21 @@ public class GameTests : IDisposable
     [Fact]
     public void selectingAPieceTintsItAndMarksWhereItCanSlide()
     {
-        start(level("X-CA--BX-", "XXXXX-XXX"));
+        start(level("--CA--BX-", "-XXXX-XXX"));
 
         // Markers stop after the first square with nothing below, and before a wall.
         click(6, 2);
-        Assert.Equal("W.CA.DbW.", row(2));
+        Assert.Equal("..CA.DbW.", row(2));
         // They stop before a piece; the old piece turns white and its markers go.
         click(3, 2);
-        Assert.Equal("W.CaDDBW.", row(2));
+        Assert.Equal("..CaDDBW.", row(2));
 
         click(1, 2);
         Assert.Contains("Clicked, but hit nothing? Hmm.", log.ToString());
+
+        // A vacant leftmost column takes a marker too.
+        click(2, 2);
+        Assert.Equal("DDcA..BW.", row(2));
     }
 
     [Fact]
