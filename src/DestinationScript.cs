@@ -10,7 +10,7 @@ public class DestinationScript : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        myText = gameObject.GetComponentInChildren<TextMesh>() as TextMesh;
+        myText = gameObject.GetComponentInChildren<TextMesh>();
         if ( !myText ) {
             Debug.LogError("GamePiece:: Cannot find child text mesh!");
         }

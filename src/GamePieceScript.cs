@@ -67,7 +67,7 @@ public class GamePieceScript : MonoBehaviour {
         }
 
         // DEBUG
-        myText = gameObject.GetComponentInChildren<TextMesh>() as TextMesh;
+        myText = gameObject.GetComponentInChildren<TextMesh>();
         if ( !myText ) {
             Debug.LogError("GamePiece:: Cannot find child text mesh!");
         }

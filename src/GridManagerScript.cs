@@ -107,7 +107,7 @@ public class GridManagerScript : MonoBehaviour {
                 // Convert mouse coords to 3D, need to make a 2d vector (infront of the camera)
                 Vector3 mp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                 // Physics2D works in x and y only, so the z of the world point is dropped.
-                Vector2 mpVector = new Vector2(mp.x, Camera.main.ScreenToWorldPoint(Input.mousePosition).y);
+                Vector2 mpVector = new Vector2(mp.x, mp.y);
 
                 // Fire a raycast out to see if we hit something interactive
                 RaycastHit2D hit = Physics2D.Raycast(mpVector, Vector2.zero, 0);
@@ -199,7 +199,7 @@ public class GridManagerScript : MonoBehaviour {
                     // Level files need a wall or piece below every column's lowest piece.
                     if (boardSlots[(int)gpLastPos.x, (int)(gpLastPos.y - 1)] == GridManagerScript.BOARD_SLOT_VACANT)
                     {
-                        boardSlots[(int)gpLastPos.x, (int)(gpLastPos.y)] = GridManagerScript.BOARD_SLOT_VACANT;
+                        boardSlots[(int)gpLastPos.x, (int)gpLastPos.y] = GridManagerScript.BOARD_SLOT_VACANT;
                         boardSlots[(int)gpLastPos.x, (int)(gpLastPos.y - 1)] = GridManagerScript.BOARD_SLOT_GAMEPIECE;
 
                         Vector2 newBoardPosition = gp.GetComponent<GamePieceScript>().getBoardPosition();

@@ -39,7 +39,7 @@ public class TileScript : MonoBehaviour {
         vacateTile();
 
         // DEBUG
-        myText = gameObject.GetComponentInChildren<TextMesh>() as TextMesh;
+        myText = gameObject.GetComponentInChildren<TextMesh>();
         if ( !myText ) {
             Debug.LogError("Tile:: Cannot find child text mesh!");
         }
