@@ -395,8 +395,8 @@ public class GridManagerScript : MonoBehaviour {
 
     private Vector3 translateGamepieceBoardSlotToVector3(Vector2 boardSlot)
     {
-        return new Vector3(topLeftBoardPosition.x + (1 * (int)boardSlot.x * tileSize), 
-            topLeftBoardPosition.y + (1 * (int)boardSlot.y * tileSize), 
+        return new Vector3(topLeftBoardPosition.x + ((int)boardSlot.x * tileSize), 
+            topLeftBoardPosition.y + ((int)boardSlot.y * tileSize), 
             0);
     }
 
@@ -439,8 +439,6 @@ public class GridManagerScript : MonoBehaviour {
 
     private bool loadLevel(string filename)
     {
-        bool retVal = true;
-
         string pathPrefix = "LevelData/";
         // The path is relative to the process working directory. A missing file throws and nothing
         // is loaded.
@@ -482,8 +480,8 @@ public class GridManagerScript : MonoBehaviour {
                     boardSlots[boardX, boardY] = GridManagerScript.BOARD_SLOT_GAMEPIECE;
 
                     GameObject nextTile = Instantiate(gamePiece) as GameObject;
-                    nextTile.transform.position = new Vector3(topLeftBoardPosition.x + (1 * boardX * tileSize), 
-                                                                topLeftBoardPosition.y + (1 * boardY * tileSize), 0);
+                    nextTile.transform.position = new Vector3(topLeftBoardPosition.x + (boardX * tileSize), 
+                                                                topLeftBoardPosition.y + (boardY * tileSize), 0);
                     nextTile.GetComponent<GamePieceScript>().setBoardPosition(new Vector2(boardX, boardY));
                     nextTile.GetComponent<GamePieceScript>().setGamePieceType(GridManagerScript.LVL_GAMEPIECE_TYPE_A);
                 }
@@ -493,8 +491,8 @@ public class GridManagerScript : MonoBehaviour {
                     boardSlots[boardX, boardY] = GridManagerScript.BOARD_SLOT_GAMEPIECE;
 
                     GameObject nextTile = Instantiate(gamePiece) as GameObject;
-                    nextTile.transform.position = new Vector3(topLeftBoardPosition.x + (1 * boardX * tileSize), 
-                                                                topLeftBoardPosition.y + (1 * boardY * tileSize), 0);
+                    nextTile.transform.position = new Vector3(topLeftBoardPosition.x + (boardX * tileSize), 
+                                                                topLeftBoardPosition.y + (boardY * tileSize), 0);
                     nextTile.GetComponent<GamePieceScript>().setBoardPosition(new Vector2(boardX, boardY));
                     nextTile.GetComponent<GamePieceScript>().setGamePieceType(GridManagerScript.LVL_GAMEPIECE_TYPE_B);
                 }
@@ -504,8 +502,8 @@ public class GridManagerScript : MonoBehaviour {
                     boardSlots[boardX, boardY] = GridManagerScript.BOARD_SLOT_GAMEPIECE;
 
                     GameObject nextTile = Instantiate(gamePiece) as GameObject;
-                    nextTile.transform.position = new Vector3(topLeftBoardPosition.x + (1 * boardX * tileSize), 
-                                                                topLeftBoardPosition.y + (1 * boardY * tileSize), 0);
+                    nextTile.transform.position = new Vector3(topLeftBoardPosition.x + (boardX * tileSize), 
+                                                                topLeftBoardPosition.y + (boardY * tileSize), 0);
                     nextTile.GetComponent<GamePieceScript>().setBoardPosition(new Vector2(boardX, boardY));
                     nextTile.GetComponent<GamePieceScript>().setGamePieceType(GridManagerScript.LVL_GAMEPIECE_TYPE_C);
                 }
@@ -513,7 +511,7 @@ public class GridManagerScript : MonoBehaviour {
                 boardX++;
 
                 // Wrap to the left side and bump y down if needed
-                if (boardX == 9)
+                if (boardX == boardSize)
                 {
                     boardX = 0;
                     boardY--;
@@ -528,7 +526,7 @@ public class GridManagerScript : MonoBehaviour {
 
         Debug.Log("Finished loading level.");
 
-        return retVal;
+        return true;
     }
 
     // Clean up the current level

@@ -18,13 +18,12 @@ public class LevelFileReaderScript : MonoBehaviour {
 
     private bool loadLevel()
     {
-        bool retVal = true;
         int expectedLevelSize = 81;
         string pathPrefix = "LevelData/";
 
         string text = File.ReadAllText(pathPrefix + "testLevel.txt");
 
-        Debug.Log(("TEXT=" + text));
+        Debug.Log("TEXT=" + text);
 
         // Newlines count toward the length, so a file laid out in nine lines of nine is longer
         // than 81 and gets this error. Loading carries on anyway.
@@ -49,24 +48,24 @@ public class LevelFileReaderScript : MonoBehaviour {
             {
                 count++;
 
-                Debug.Log((i+"='" + charArray[i] + "'"));
+                Debug.Log(i+"='" + charArray[i] + "'");
 
                 // A row ends after every 9 accepted chars.
                 if (count == 9)
                 {
-                    Debug.Log(("***DONE ROW " + lineCount + "***"));
+                    Debug.Log("***DONE ROW " + lineCount + "***");
                     count = 0;
                     lineCount++;
                 }
             }
             else
             {
-                Debug.Log(( i + "<bad>='" + charArray[i] + "', ascii=" + (int)charArray[i] ));
+                Debug.Log(i + "<bad>='" + charArray[i] + "', ascii=" + (int)charArray[i]);
             }
         }
 
         Debug.Log("Finished loading level.");
 
-        return retVal;
+        return true;
     }
 }
