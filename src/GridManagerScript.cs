@@ -38,7 +38,7 @@ public class GridManagerScript : MonoBehaviour {
     public static char LVL_GAMEPIECE_TYPE_B = 'B';
     public static char LVL_GAMEPIECE_TYPE_C = 'C';
 
-    private Vector2 topLeftBoardPosition;
+    private Vector2 bottomLeftBoardPosition;
 
     private GameObject[] gamePieces;
     private GameObject selectedGamePiece;
@@ -57,7 +57,7 @@ public class GridManagerScript : MonoBehaviour {
         // Slot 0,0 is the bottom-left, i.e. staggering the x gives us horizontal
         // positions, and staggering the y gives us vertical ones.
 
-        topLeftBoardPosition = new Vector2(((-boardSize / 2) * tileSize), ((-boardSize / 2) * tileSize));
+        bottomLeftBoardPosition = new Vector2(((-boardSize / 2) * tileSize), ((-boardSize / 2) * tileSize));
         boardSlots = new int[boardSize, boardSize];
 
         // Instantiate the array for level files
@@ -395,8 +395,8 @@ public class GridManagerScript : MonoBehaviour {
 
     private Vector3 translateGamepieceBoardSlotToVector3(Vector2 boardSlot)
     {
-        return new Vector3(topLeftBoardPosition.x + ((int)boardSlot.x * tileSize), 
-            topLeftBoardPosition.y + ((int)boardSlot.y * tileSize), 
+        return new Vector3(bottomLeftBoardPosition.x + ((int)boardSlot.x * tileSize), 
+            bottomLeftBoardPosition.y + ((int)boardSlot.y * tileSize), 
             0);
     }
 
@@ -480,8 +480,8 @@ public class GridManagerScript : MonoBehaviour {
                     boardSlots[boardX, boardY] = GridManagerScript.BOARD_SLOT_GAMEPIECE;
 
                     GameObject nextTile = Instantiate(gamePiece) as GameObject;
-                    nextTile.transform.position = new Vector3(topLeftBoardPosition.x + (boardX * tileSize), 
-                                                                topLeftBoardPosition.y + (boardY * tileSize), 0);
+                    nextTile.transform.position = new Vector3(bottomLeftBoardPosition.x + (boardX * tileSize), 
+                                                                bottomLeftBoardPosition.y + (boardY * tileSize), 0);
                     nextTile.GetComponent<GamePieceScript>().setBoardPosition(new Vector2(boardX, boardY));
                     nextTile.GetComponent<GamePieceScript>().setGamePieceType(GridManagerScript.LVL_GAMEPIECE_TYPE_A);
                 }
@@ -491,8 +491,8 @@ public class GridManagerScript : MonoBehaviour {
                     boardSlots[boardX, boardY] = GridManagerScript.BOARD_SLOT_GAMEPIECE;
 
                     GameObject nextTile = Instantiate(gamePiece) as GameObject;
-                    nextTile.transform.position = new Vector3(topLeftBoardPosition.x + (boardX * tileSize), 
-                                                                topLeftBoardPosition.y + (boardY * tileSize), 0);
+                    nextTile.transform.position = new Vector3(bottomLeftBoardPosition.x + (boardX * tileSize), 
+                                                                bottomLeftBoardPosition.y + (boardY * tileSize), 0);
                     nextTile.GetComponent<GamePieceScript>().setBoardPosition(new Vector2(boardX, boardY));
                     nextTile.GetComponent<GamePieceScript>().setGamePieceType(GridManagerScript.LVL_GAMEPIECE_TYPE_B);
                 }
@@ -502,8 +502,8 @@ public class GridManagerScript : MonoBehaviour {
                     boardSlots[boardX, boardY] = GridManagerScript.BOARD_SLOT_GAMEPIECE;
 
                     GameObject nextTile = Instantiate(gamePiece) as GameObject;
-                    nextTile.transform.position = new Vector3(topLeftBoardPosition.x + (boardX * tileSize), 
-                                                                topLeftBoardPosition.y + (boardY * tileSize), 0);
+                    nextTile.transform.position = new Vector3(bottomLeftBoardPosition.x + (boardX * tileSize), 
+                                                                bottomLeftBoardPosition.y + (boardY * tileSize), 0);
                     nextTile.GetComponent<GamePieceScript>().setBoardPosition(new Vector2(boardX, boardY));
                     nextTile.GetComponent<GamePieceScript>().setGamePieceType(GridManagerScript.LVL_GAMEPIECE_TYPE_C);
                 }
