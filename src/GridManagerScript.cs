@@ -221,45 +221,45 @@ public class GridManagerScript : MonoBehaviour {
                         somethingStillMoving = true;
 
                         Vector2 currentBP = gp.GetComponent<GamePieceScript>().getBoardPosition();
-                        GameObject neighbor0 = getGamepieceAtBoardPosition(new Vector2(currentBP.x, currentBP.y-1));
-                        GameObject neighbor1 = getGamepieceAtBoardPosition(new Vector2(currentBP.x+1, currentBP.y));
-                        GameObject neighbor2 = getGamepieceAtBoardPosition(new Vector2(currentBP.x-1, currentBP.y));
+                        GameObject neighborBelow = getGamepieceAtBoardPosition(new Vector2(currentBP.x, currentBP.y-1));
+                        GameObject neighborRight = getGamepieceAtBoardPosition(new Vector2(currentBP.x+1, currentBP.y));
+                        GameObject neighborLeft = getGamepieceAtBoardPosition(new Vector2(currentBP.x-1, currentBP.y));
 
                         bool killMe = false;
 
                         // getGamepieceAtBoardPosition skips dead pieces, so the neighbour must be
                         // alive; a landed piece can destroy several neighbours in one step.
-                        if (neighbor0 && (neighbor0.GetComponent<GamePieceScript>().getGamePieceType() == gp.GetComponent<GamePieceScript>().getGamePieceType()))
+                        if (neighborBelow && (neighborBelow.GetComponent<GamePieceScript>().getGamePieceType() == gp.GetComponent<GamePieceScript>().getGamePieceType()))
                         {
                             // Destroy!
-                            Vector2 oldBP = neighbor0.GetComponent<GamePieceScript>().getBoardPosition();
+                            Vector2 oldBP = neighborBelow.GetComponent<GamePieceScript>().getBoardPosition();
                             Vector2 newBP = gp.GetComponent<GamePieceScript>().getBoardPosition();
                             boardSlots[(int)oldBP.x, (int)oldBP.y] = GridManagerScript.BOARD_SLOT_VACANT;
                             boardSlots[(int)newBP.x, (int)newBP.y] = GridManagerScript.BOARD_SLOT_VACANT;
 
-                            neighbor0.GetComponent<GamePieceScript>().killGamePiece();
+                            neighborBelow.GetComponent<GamePieceScript>().killGamePiece();
                             killMe = true;
                         }
-                        if (neighbor1 && (neighbor1.GetComponent<GamePieceScript>().getGamePieceType() == gp.GetComponent<GamePieceScript>().getGamePieceType()))
+                        if (neighborRight && (neighborRight.GetComponent<GamePieceScript>().getGamePieceType() == gp.GetComponent<GamePieceScript>().getGamePieceType()))
                         {
                             // Destroy!
-                            Vector2 oldBP = neighbor1.GetComponent<GamePieceScript>().getBoardPosition();
+                            Vector2 oldBP = neighborRight.GetComponent<GamePieceScript>().getBoardPosition();
                             Vector2 newBP = gp.GetComponent<GamePieceScript>().getBoardPosition();
                             boardSlots[(int)oldBP.x, (int)oldBP.y] = GridManagerScript.BOARD_SLOT_VACANT;
                             boardSlots[(int)newBP.x, (int)newBP.y] = GridManagerScript.BOARD_SLOT_VACANT;
 
-                            neighbor1.GetComponent<GamePieceScript>().killGamePiece();
+                            neighborRight.GetComponent<GamePieceScript>().killGamePiece();
                             killMe = true;
                         }
-                        if (neighbor2 && (neighbor2.GetComponent<GamePieceScript>().getGamePieceType() == gp.GetComponent<GamePieceScript>().getGamePieceType()))
+                        if (neighborLeft && (neighborLeft.GetComponent<GamePieceScript>().getGamePieceType() == gp.GetComponent<GamePieceScript>().getGamePieceType()))
                         {
                             // Destroy!
-                            Vector2 oldBP = neighbor2.GetComponent<GamePieceScript>().getBoardPosition();
+                            Vector2 oldBP = neighborLeft.GetComponent<GamePieceScript>().getBoardPosition();
                             Vector2 newBP = gp.GetComponent<GamePieceScript>().getBoardPosition();
                             boardSlots[(int)oldBP.x, (int)oldBP.y] = GridManagerScript.BOARD_SLOT_VACANT;
                             boardSlots[(int)newBP.x, (int)newBP.y] = GridManagerScript.BOARD_SLOT_VACANT;
 
-                            neighbor2.GetComponent<GamePieceScript>().killGamePiece();
+                            neighborLeft.GetComponent<GamePieceScript>().killGamePiece();
                             killMe = true;
                         }
 
@@ -479,33 +479,33 @@ public class GridManagerScript : MonoBehaviour {
                     // Gamepiece TYPE A, set the slot and add development object
                     boardSlots[boardX, boardY] = GridManagerScript.BOARD_SLOT_GAMEPIECE;
 
-                    GameObject nextTile = Instantiate(gamePiece) as GameObject;
-                    nextTile.transform.position = new Vector3(bottomLeftBoardPosition.x + (boardX * tileSize), 
+                    GameObject nextGamePiece = Instantiate(gamePiece) as GameObject;
+                    nextGamePiece.transform.position = new Vector3(bottomLeftBoardPosition.x + (boardX * tileSize), 
                                                                 bottomLeftBoardPosition.y + (boardY * tileSize), 0);
-                    nextTile.GetComponent<GamePieceScript>().setBoardPosition(new Vector2(boardX, boardY));
-                    nextTile.GetComponent<GamePieceScript>().setGamePieceType(GridManagerScript.LVL_GAMEPIECE_TYPE_A);
+                    nextGamePiece.GetComponent<GamePieceScript>().setBoardPosition(new Vector2(boardX, boardY));
+                    nextGamePiece.GetComponent<GamePieceScript>().setGamePieceType(GridManagerScript.LVL_GAMEPIECE_TYPE_A);
                 }
                 else if (charArray[i] == LVL_GAMEPIECE_TYPE_B)
                 {
                     // Gamepiece TYPE B, set the slot and add development object
                     boardSlots[boardX, boardY] = GridManagerScript.BOARD_SLOT_GAMEPIECE;
 
-                    GameObject nextTile = Instantiate(gamePiece) as GameObject;
-                    nextTile.transform.position = new Vector3(bottomLeftBoardPosition.x + (boardX * tileSize), 
+                    GameObject nextGamePiece = Instantiate(gamePiece) as GameObject;
+                    nextGamePiece.transform.position = new Vector3(bottomLeftBoardPosition.x + (boardX * tileSize), 
                                                                 bottomLeftBoardPosition.y + (boardY * tileSize), 0);
-                    nextTile.GetComponent<GamePieceScript>().setBoardPosition(new Vector2(boardX, boardY));
-                    nextTile.GetComponent<GamePieceScript>().setGamePieceType(GridManagerScript.LVL_GAMEPIECE_TYPE_B);
+                    nextGamePiece.GetComponent<GamePieceScript>().setBoardPosition(new Vector2(boardX, boardY));
+                    nextGamePiece.GetComponent<GamePieceScript>().setGamePieceType(GridManagerScript.LVL_GAMEPIECE_TYPE_B);
                 }
                 else if (charArray[i] == LVL_GAMEPIECE_TYPE_C)
                 {
                     // Gamepiece TYPE C, set the slot and add development object
                     boardSlots[boardX, boardY] = GridManagerScript.BOARD_SLOT_GAMEPIECE;
 
-                    GameObject nextTile = Instantiate(gamePiece) as GameObject;
-                    nextTile.transform.position = new Vector3(bottomLeftBoardPosition.x + (boardX * tileSize), 
+                    GameObject nextGamePiece = Instantiate(gamePiece) as GameObject;
+                    nextGamePiece.transform.position = new Vector3(bottomLeftBoardPosition.x + (boardX * tileSize), 
                                                                 bottomLeftBoardPosition.y + (boardY * tileSize), 0);
-                    nextTile.GetComponent<GamePieceScript>().setBoardPosition(new Vector2(boardX, boardY));
-                    nextTile.GetComponent<GamePieceScript>().setGamePieceType(GridManagerScript.LVL_GAMEPIECE_TYPE_C);
+                    nextGamePiece.GetComponent<GamePieceScript>().setBoardPosition(new Vector2(boardX, boardY));
+                    nextGamePiece.GetComponent<GamePieceScript>().setGamePieceType(GridManagerScript.LVL_GAMEPIECE_TYPE_C);
                 }
 
                 boardX++;
